@@ -381,7 +381,7 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
                 {
                     content.OpenComponent<DataTableTh<TModel>>(45);
                     content.AddAttribute(46, "OnClickCallback", EventCallback.Factory.Create<DataTableTh<TModel>>(this, ColumnSortChanged));
-                    content.AddAttribute(47, "CssClass", "column.CssClass");
+                    content.AddAttribute(47, "CssClass", column.CssClass);
                     content.AddAttribute(48, "Column", column);
                     content.CloseComponent();
                 }
