@@ -25,9 +25,9 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
     /// this table.
     /// </summary>
     [CascadingTypeParameter(nameof(TModel))]
-    public class DataTable<TModel> : ComponentBase where TModel : AbstractViewModel
+    public class DataTable<TModel> : ComponentBase, IDisposable where TModel : AbstractViewModel
     {
-        readonly HttpClient httpClient = new HttpClient();
+        static readonly HttpClient httpClient = new HttpClient();
 
         /// <summary>
         /// Get or Set Sort direction on the Datatable
@@ -43,6 +43,11 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
         /// Get or Set the guid of the current sorted column
         /// </summary>
         private Guid? SortColumnGuid { get; set; }
+
+        /// <summary>
+        /// Get or Set the number of the last request sent, so that only its answer is shown
+        /// </summary>
+        private int RequestNumber { get; set; }
 
         /// <summary>
         /// Get or Set Columns of the Datatable
@@ -159,17 +164,23 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
             // "List" give "{host}/Api/Client/List". Area, Controller and Action must be non-null.
             var url = $"{GetApiUrl()}/{Area.Replace("/", "")}/{Controller.Replace("/", "")}/{Action.Replace("/", "")}";
 
-            // The first request sends only page 1 and a limit of 10, with no sort, search, columns
-            // or parameters.
+            // Columns add themselves while the table first renders, so the first request waits for
+            // that render. It sends page 1 with the default sort, the page size and the parameters.
+            await Task.Yield();
             var param = new SortTableParameter()
             {
                 Page = 1,
-                Limit = 10
+                ColumnSort = SortColumn,
+                ColumnDirection = SortDirection,
+                Limit = NumberMaxPerPage,
+                Parameters = Parameters
             };
 
+            var request = ++RequestNumber;
             GenericViewModel<TModel> ret = await httpClient.SimplePost<SortTableParameter, GenericViewModel<TModel>>(url, param);
            
-            ReloadItems(ret);
+            if (request == RequestNumber)
+                ReloadItems(ret);
         }
 
         /// <summary>
@@ -232,7 +243,7 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
             var value = NumberMaxPerPage;
             Int32.TryParse(val, out value);
             NumberMaxPerPage = value;
-            await SendPaginate();
+            await SendPaginate(1);
         }
 
         /// <summary>
@@ -242,9 +253,9 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
         /// <returns></returns>
         public async Task Search(ChangeEventArgs args)
         {
-            // Bound to oninput, so every keystroke sends a request, keeping the current page.
+            // Bound to oninput, so every keystroke sends a request, back on page 1.
             SearchTerm = args.Value.ToString();
-            await SendPaginate();
+            await SendPaginate(1);
         }
 
         /// <summary>
@@ -289,19 +300,28 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
                 Columns = Columns.Select(c => c.GetColumnPropertyName()).ToList(),
                 Parameters = Parameters
             };
+            var request = ++RequestNumber;
             GenericViewModel<TModel> ret = await httpClient.SimplePost<SortTableParameter, GenericViewModel<TModel>>(url, param);
 
-            ReloadItems(ret);
+            // An answer to an older request that comes after a newer one was sent is dropped.
+            if (request == RequestNumber)
+                ReloadItems(ret);
         }
 
         /// <summary>
-        /// Any add, remove, replace, move or reset on Parameters triggers a reload. The event
+        /// Any add, remove, replace, move or reset on Parameters triggers a reload from page 1. The event
         /// delegate returns void, so whoever raises the event does not wait for the reload.
         /// </summary>
         private async void Parameters_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            await SendPaginate();
+            await SendPaginate(1);
         }
+
+        /// <summary>
+        /// Detach from Parameters when the table leaves the page, so a collection that outlives it
+        /// no longer reloads it.
+        /// </summary>
+        public void Dispose() => Parameters = null;
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {

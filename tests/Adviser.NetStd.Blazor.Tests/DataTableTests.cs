@@ -104,8 +104,11 @@ namespace Adviser.NetStd.Blazor.Tests
         [Fact]
         public async Task ParametersFilterTheRowsAndAutoLoadOffWaitsForReload()
         {
-            var parameters = new ObservableCollection<KeyValuePair<string, string>>();
-            var cut = RenderTable(p => p.Add(t => t.Parameters, parameters));
+            var parameters = new ObservableCollection<KeyValuePair<string, string>> { new KeyValuePair<string, string>("City", "Lyon") };
+            var cut = RenderTable(p => p.Add(t => t.Parameters, parameters)
+                .AddChildContent<DataTableColumn<Client>>(c => c.Add(x => x.Property, x => x.Name).Add(x => x.IsDefaultSortColumn, true)));
+            cut.WaitForAssertion(() => Assert.Equal(new[] { "Client 21", "Client 16", "Client 11", "Client 06", "Client 01" }, Cells(cut, 0)));
+            await cut.InvokeAsync(() => parameters.Clear());
             cut.WaitForAssertion(() => Assert.Equal(10, cut.FindAll("tbody tr").Count));
 
             await cut.InvokeAsync(() => parameters.Add(new KeyValuePair<string, string>("City", "Paris")));
