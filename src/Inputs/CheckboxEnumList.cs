@@ -17,6 +17,11 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
 
         TEnum _value { get; set; }
 
+        /// <summary>
+        /// Radio group name of this list, unique on the page
+        /// </summary>
+        readonly string groupName = typeof(TEnum).Name + "List" + Guid.NewGuid().ToString("N");
+
         [Parameter]
         public CheckboxDirection Direction { get; set; }
 
@@ -58,9 +63,9 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
             __builder.OpenElement(3, "input");
             __builder.AddAttribute(4, "class", "form-check-input");
             __builder.AddAttribute(5, "type", "radio");
-            // The group name depends only on the enum type. Two lists of the same enum on one page
-            // form one group, and the browser keeps only one radio checked across both.
-            __builder.AddAttribute(6, "name", typeof(TEnum).Name + "List");
+            // Each list has its own group name, so two lists of the same enum on one page keep
+            // their own checked radio.
+            __builder.AddAttribute(6, "name", groupName);
             __builder.AddAttribute(7, "value");
             __builder.CloseElement();
             __builder.AddMarkupContent(8, "\n    <label class=\"form-check-label\" for></label>");
@@ -73,17 +78,19 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
                 __builder.OpenElement(11, "input");
                 __builder.AddAttribute(12, "class", "form-check-input");
                 __builder.AddAttribute(13, "type", "radio");
-                __builder.AddAttribute(14, "name", typeof(TEnum).Name + "List");
-                // id and for both take the member's text, which links each label to its radio.
-                __builder.AddAttribute(15, "id", value2);
+                __builder.AddAttribute(14, "name", groupName);
+                // id and for both take the group name and the member's text, which links each
+                // label to its radio.
+                __builder.AddAttribute(15, "id", groupName + value2);
                 __builder.AddAttribute(16, "value", value2);
-                __builder.AddAttribute<MouseEventArgs>(17, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InputClicked(value2)));
+                __builder.AddAttribute(17, "checked", value2.Equals(Value));
+                __builder.AddAttribute<MouseEventArgs>(18, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InputClicked(value2)));
                 __builder.CloseElement();
-                __builder.AddMarkupContent(18, "\n        ");
-                __builder.OpenElement(19, "label");
-                __builder.AddAttribute(20, "class", "form-check-label");
-                __builder.AddAttribute(21, "for", value2);
-                __builder.AddContent(22, EnumUtility.StringValueOf(value2));
+                __builder.AddMarkupContent(19, "\n        ");
+                __builder.OpenElement(20, "label");
+                __builder.AddAttribute(21, "class", "form-check-label");
+                __builder.AddAttribute(22, "for", groupName + value2);
+                __builder.AddContent(23, EnumUtility.StringValueOf(value2));
                 __builder.CloseElement();
                 __builder.CloseElement();
             }

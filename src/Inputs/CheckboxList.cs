@@ -34,6 +34,12 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
         public EventCallback<string> SelectedDataChanged { get; set; }
 
         string _value { get; set; }
+
+        /// <summary>
+        /// Radio group name of this list, unique on the page
+        /// </summary>
+        readonly string groupName = typeof(TData).Name + "List" + Guid.NewGuid().ToString("N");
+
         /// <summary>
         /// Get or Set the data id
         /// </summary>
@@ -71,18 +77,19 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
                 __builder.OpenElement(2, "input");
                 __builder.AddAttribute(3, "class", "form-check-input");
                 __builder.AddAttribute(4, "type", "radio");
-                // The group name depends only on TData, so same-typed lists on one page share one
-                // group and one checked radio.
-                __builder.AddAttribute(5, "name", typeof(TData).Name + "List");
-                __builder.AddAttribute(6, "id", data.Id);
+                // Each list has its own group name, so same-typed lists on one page keep their own
+                // checked radio.
+                __builder.AddAttribute(5, "name", groupName);
+                __builder.AddAttribute(6, "id", groupName + data.Id);
                 __builder.AddAttribute(7, "value", data.Id);
-                __builder.AddAttribute<MouseEventArgs>(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InputChanged(data.Id)));
+                __builder.AddAttribute(8, "checked", data.Id == SelectedData);
+                __builder.AddAttribute<MouseEventArgs>(9, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InputChanged(data.Id)));
                 __builder.CloseElement();
-                __builder.AddMarkupContent(9, "\n        ");
-                __builder.OpenElement(10, "label");
-                __builder.AddAttribute(11, "class", "form-check-label");
-                __builder.AddAttribute(12, "for", data.Id);
-                __builder.AddContent(13, displayProp.DynamicInvoke(data));
+                __builder.AddMarkupContent(10, "\n        ");
+                __builder.OpenElement(11, "label");
+                __builder.AddAttribute(12, "class", "form-check-label");
+                __builder.AddAttribute(13, "for", groupName + data.Id);
+                __builder.AddContent(14, displayProp.DynamicInvoke(data));
                 __builder.CloseElement();
                 __builder.CloseElement();
             }

@@ -80,8 +80,9 @@ namespace Adviser.NetStd.Blazor.Tests
         public void CheckboxListSelectsTheClickedItem()
         {
             string bound = null;
-            var cut = Render<CheckboxList<Item>>(p => p.Add(x => x.Datas, Items).Add(x => x.DisplayProperty, x => x.Label)
+            var cut = Render<CheckboxList<Item>>(p => p.Add(x => x.Datas, Items).Add(x => x.DisplayProperty, x => x.Label).Add(x => x.SelectedData, "1")
                 .Add(x => x.Direction, CheckboxDirection.Horizontal).Add(x => x.SelectedDataChanged, v => bound = v));
+            Assert.Equal("1", cut.Find("input:checked").GetAttribute("value"));
 
             Assert.Equal(new[] { "Un", "Deux" }, cut.FindAll("label").Select(l => l.TextContent));
             Assert.All(cut.FindAll("div.form-check"), d => Assert.Contains("form-check-inline", d.ClassName));
@@ -91,13 +92,15 @@ namespace Adviser.NetStd.Blazor.Tests
             Assert.Equal("2", cut.Instance.SelectedData);
             Assert.Equal("Deux", cut.Instance.Data.Label);
             Assert.Equal("2", bound);
+            Assert.Equal("2", cut.Find("input:checked").GetAttribute("value"));
         }
 
         [Fact]
         public void CheckboxEnumListBindsTheClickedMember()
         {
             Colour bound = Colour.Red;
-            var cut = Render<CheckboxEnumList<Colour>>(p => p.Add(x => x.ValueChanged, v => bound = v));
+            var cut = Render<CheckboxEnumList<Colour>>(p => p.Add(x => x.Value, Colour.Green).Add(x => x.ValueChanged, v => bound = v));
+            Assert.Equal("Green", cut.Find("input:checked").GetAttribute("value"));
 
             Assert.Equal(new[] { "Red", "Vert clair", "Blue" }, cut.FindAll("label").Skip(1).Select(l => l.TextContent));
 
@@ -105,6 +108,7 @@ namespace Adviser.NetStd.Blazor.Tests
 
             Assert.Equal(Colour.Blue, cut.Instance.Value);
             Assert.Equal(Colour.Blue, bound);
+            Assert.Equal("Blue", cut.Find("input:checked").GetAttribute("value"));
         }
     }
 }
