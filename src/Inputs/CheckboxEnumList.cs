@@ -71,7 +71,7 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
             __builder.AddMarkupContent(8, "\n    <label class=\"form-check-label\" for></label>");
             __builder.CloseElement();
             // Enum.GetValues yields members ordered by underlying value, not by declaration order.
-            foreach (Enum value2 in Enum.GetValues(typeof(TEnum)))
+            foreach (Enum member in Enum.GetValues(typeof(TEnum)))
             {
                 __builder.OpenElement(9, "div");
                 __builder.AddAttribute(10, "class", "form-check " + (Direction == CheckboxDirection.Horizontal ? "form-check-inline" : ""));
@@ -81,16 +81,16 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
                 __builder.AddAttribute(14, "name", groupName);
                 // id and for both take the group name and the member's text, which links each
                 // label to its radio.
-                __builder.AddAttribute(15, "id", groupName + value2);
-                __builder.AddAttribute(16, "value", value2);
-                __builder.AddAttribute(17, "checked", value2.Equals(Value));
-                __builder.AddAttribute<MouseEventArgs>(18, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InputClicked(value2)));
+                __builder.AddAttribute(15, "id", groupName + member);
+                __builder.AddAttribute(16, "value", member);
+                __builder.AddAttribute(17, "checked", member.Equals(Value));
+                __builder.AddAttribute<MouseEventArgs>(18, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InputClicked(member)));
                 __builder.CloseElement();
                 __builder.AddMarkupContent(19, "\n        ");
                 __builder.OpenElement(20, "label");
                 __builder.AddAttribute(21, "class", "form-check-label");
-                __builder.AddAttribute(22, "for", groupName + value2);
-                __builder.AddContent(23, EnumUtility.StringValueOf(value2));
+                __builder.AddAttribute(22, "for", groupName + member);
+                __builder.AddContent(23, EnumUtility.StringValueOf(member));
                 __builder.CloseElement();
                 __builder.CloseElement();
             }
