@@ -15,16 +15,16 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
         [Parameter]
         public string CssClass { get; set; }
 
-        private TimeSpan timeDt;
+        private TimeSpan _time;
 
         [Parameter]
         public TimeSpan Time
         {
-            get => timeDt;
+            get => _time;
             // Setting Time adds the span to year 1, so 09:05 becomes 0001-01-01 09:05:00. A span
             // of a day or more keeps only its time of day: 25:30 reads back as 01:30. A negative
             // span throws.
-            set { if (timeDt.Equals(value) == false) { timeDt = value; TimeDate = new DateTime() + timeDt; } }
+            set { if (_time.Equals(value) == false) { _time = value; TimeDate = new DateTime() + _time; } }
         }
 
         private DateTime _timeDate;
@@ -34,10 +34,10 @@ namespace Adviser.NetStd.Blazor.Components.Inputs
             set
             {
                 _timeDate = value;
-                timeDt = _timeDate.TimeOfDay;
+                _time = _timeDate.TimeOfDay;
                 // Every assignment raises TimeChanged, including one made through Time and one
                 // that does not change the value.
-                TimeChanged.InvokeAsync(timeDt);
+                TimeChanged.InvokeAsync(_time);
 
                 StateHasChanged();
             }
