@@ -239,9 +239,7 @@ namespace Adviser.NetStd.Blazor.Components.DataTable
         public async Task NumberElementChange(ChangeEventArgs args)
         {
             // args.Value is the chosen option text, one of the sizes offered below.
-            var val = args.Value.ToString();
-            var value = NumberMaxPerPage;
-            Int32.TryParse(val, out value);
+            Int32.TryParse(args.Value.ToString(), out var value);
             NumberMaxPerPage = value;
             await SendPaginate(1);
         }
